@@ -604,7 +604,7 @@ public class ManagerGame : MonoBehaviour {
 	{
 		
 		go.transform.localScale = new Vector3(0.03f,0.03f,0.03f);
-		numberEnemy = UnityEngine.Random.Range(0, dinos.Length-1);
+		numberEnemy = UnityEngine.Random.Range(0, dinos.Length);
 		go.GetComponentInChildren<MeshRenderer>().material.mainTexture = dinos[numberEnemy].texture;
 		timeCount = true;
 	
