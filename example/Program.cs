@@ -12,10 +12,11 @@ public static class Program
 {
     public const float Step = 1f / 50f;
 
-    static ManagerGame manager;
-    static string[] settings = new string[0];
+    // The start's arguments, NAME=VALUE: string Inspector values of ManagerGame, such as ad ids.
+    public static string[] settings = new string[0];
 
-    // Each argument NAME=VALUE sets a string Inspector value of ManagerGame, such as an ad id.
+    static ManagerGame manager;
+
     public static void Main(string[] args)
     {
         foreach (string setting in args)

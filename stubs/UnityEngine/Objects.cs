@@ -197,7 +197,7 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        // The app closed: the scene, the clock and the ad services' state go; PlayerPrefs stay.
+        // The app closed: the scene, the clock, the gyro and the ad services' state go; PlayerPrefs stay.
         public static void Clear()
         {
             sceneObjects.Clear();
@@ -205,6 +205,7 @@ namespace UnityEngine
             coroutines.Clear();
             Time.time = 0f;
             Input.EndFrame();
+            Input.gyro.enabled = false;
             RewardBasedVideoAd.instance = null;
             BannerView.showing = false;
             Advertisement.initialized = false;
