@@ -5,6 +5,8 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using GoogleMobileAds.Api;
+using GooglePlayGames.Native.Cwrapper;
+using GooglePlayGames.Native.PInvoke;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -75,6 +77,13 @@ public static class Program
                 Input.gyro.attitude = new Quaternion(numbers[0], numbers[1], numbers[2], numbers[3]);
                 Engine.Frame(Step);
                 break;
+            case "capture" when numbers.Length == 2 && numeric:
+                IntPtr native = VideoManager.NewCaptureCapabilitiesResponse((CommonErrorStatus.ResponseStatus)numbers[0], new IntPtr((long)numbers[1]));
+                using (GetCaptureCapabilitiesResponse response = GetCaptureCapabilitiesResponse.FromPointer(native))
+                {
+                    return "capture capabilities: status " + response.GetStatus() + ", succeeded " + response.RequestSucceeded()
+                        + ", data " + (response.GetData()?.pointer.ToString() ?? "none");
+                }
             case "restart" when words.Length == 1:
                 Engine.Clear();
                 manager = Scene.Load();

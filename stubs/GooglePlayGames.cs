@@ -22,6 +22,15 @@ namespace GooglePlayGames.Native.Cwrapper
 
     public static class VideoManager
     {
+        // For the host and tests, as the native side: a new response in the layout above.
+        public static IntPtr NewCaptureCapabilitiesResponse(CommonErrorStatus.ResponseStatus status, IntPtr capabilities)
+        {
+            IntPtr response = Marshal.AllocHGlobal(2 * IntPtr.Size);
+            Marshal.WriteInt32(response, (int)status);
+            Marshal.WriteIntPtr(response, IntPtr.Size, capabilities);
+            return response;
+        }
+
         public static CommonErrorStatus.ResponseStatus VideoManager_GetCaptureCapabilitiesResponse_GetStatus(HandleRef self)
         {
             return (CommonErrorStatus.ResponseStatus)Marshal.ReadInt32(self.Handle);

@@ -394,7 +394,7 @@ public class GameTests
     public void CaptureCapabilitiesResponseReadsAndReleasesTheNativeResponse()
     {
         Assert.Null(GetCaptureCapabilitiesResponse.FromPointer(IntPtr.Zero));
-        GetCaptureCapabilitiesResponse response = GetCaptureCapabilitiesResponse.FromPointer(Native(CommonErrorStatus.ResponseStatus.Valid, new IntPtr(1234)));
+        GetCaptureCapabilitiesResponse response = GetCaptureCapabilitiesResponse.FromPointer(VideoManager.NewCaptureCapabilitiesResponse(CommonErrorStatus.ResponseStatus.Valid, new IntPtr(1234)));
         Assert.Equal(CommonErrorStatus.ResponseStatus.Valid, response.GetStatus());
         Assert.True(response.RequestSucceeded());
         Assert.Equal(new IntPtr(1234), response.GetData().pointer);
@@ -405,17 +405,8 @@ public class GameTests
     [Fact]
     public void CaptureCapabilitiesFailureHasNoSuccessAndNoData()
     {
-        using GetCaptureCapabilitiesResponse response = GetCaptureCapabilitiesResponse.FromPointer(Native(CommonErrorStatus.ResponseStatus.Failed, IntPtr.Zero));
+        using GetCaptureCapabilitiesResponse response = GetCaptureCapabilitiesResponse.FromPointer(VideoManager.NewCaptureCapabilitiesResponse(CommonErrorStatus.ResponseStatus.Failed, IntPtr.Zero));
         Assert.False(response.RequestSucceeded());
         Assert.Null(response.GetData());
-    }
-
-    // A native response in the layout that the Play Games stand-in states.
-    static IntPtr Native(CommonErrorStatus.ResponseStatus status, IntPtr capabilities)
-    {
-        IntPtr native = Marshal.AllocHGlobal(2 * IntPtr.Size);
-        Marshal.WriteInt32(native, (int)status);
-        Marshal.WriteIntPtr(native, IntPtr.Size, capabilities);
-        return native;
     }
 }
