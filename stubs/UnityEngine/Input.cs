@@ -100,10 +100,10 @@ namespace UnityEngine
         {
             hitInfo = new RaycastHit();
             float nearest = float.MaxValue;
+            Vector3 direction = ray.direction * (1f / ray.direction.magnitude);
             foreach (SphereCollider collider in Engine.sceneObjects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<SphereCollider>()).Where(c => c != null))
             {
                 Vector3 toCentre = collider.transform.position - ray.origin;
-                Vector3 direction = ray.direction * (1f / ray.direction.magnitude);
                 float ahead = toCentre.x * direction.x + toCentre.y * direction.y + toCentre.z * direction.z;
                 float aside = (toCentre - direction * ahead).magnitude;
                 if (ahead > 0f && aside <= collider.radius && ahead < nearest)

@@ -1,6 +1,5 @@
 // Stands in for the Unity engine (not Unity): its objects, components and frame loop, headless,
 // with only what the game's scripts and the example's host call.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
