@@ -91,6 +91,8 @@ public class Gift : MonoBehaviour
                 actualGift = 3; //Incubator
                 giftText.text = "You have 1 Incubator more!!";
             }
+
+            realGiftImage.GetComponent<Image>().sprite = giftSprites[actualGift];
         }
         else
         {

@@ -30,7 +30,7 @@ public class IncubatorControl : MonoBehaviour
 
         if (PlayerPrefs.GetString("CheckEggs") == string.Empty)
         {
-            for (int i = 1; i < incubator.Length; i++)
+            for (int i = 0; i < incubator.Length; i++)
             {
                 float time = incubator[i].GetComponent<Incubator>().currentTime;
                 savedTime = savedTime + "," + time.ToString(CultureInfo.InvariantCulture);

@@ -341,6 +341,7 @@ public class ManagerGame : MonoBehaviour {
 	
 	public void HandleOnAdFailedToLoad(object sender, AdFailedToLoadEventArgs args)
 	{
+		bannerView.Destroy();
 		bannerView = new BannerView(adUnitIdBanner, AdSize.SmartBanner, AdPosition.Top);
 		AdRequest requestBanner = new AdRequest.Builder().Build();
 		bannerView.LoadAd(requestBanner);
@@ -363,6 +364,8 @@ public class ManagerGame : MonoBehaviour {
 			moneyTextInShop.GetComponentInParent<Animation>().Play();
 		}
 		rewardBasedVideo = RewardBasedVideoAd.Instance;
+		rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+		rewardBasedVideo.OnAdClosed -= HandleRewardBasedVideoClosed;
 		rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;   
 		rewardBasedVideo.OnAdClosed += HandleRewardBasedVideoClosed;
 		RequestRewardedVideo();
@@ -562,12 +565,14 @@ public class ManagerGame : MonoBehaviour {
 		else if (Advertisement.IsReady())
 		{
 			Advertisement.Show();
+			interstitial.Destroy();
 			interstitial = new InterstitialAd(adUnitIdInterestitial);
 			requestInterestitial = new AdRequest.Builder().Build();
 			interstitial.LoadAd(requestInterestitial);
 			interstitial.OnAdClosed += AdmobOnAdClosed;
 		} else
 		{
+			interstitial.Destroy();
 			interstitial = new InterstitialAd(adUnitIdInterestitial);
 			requestInterestitial = new AdRequest.Builder().Build();
 			interstitial.LoadAd(requestInterestitial);
@@ -879,6 +884,8 @@ public class ManagerGame : MonoBehaviour {
 			options.resultCallback = HandleShowResult;
 			Advertisement.Show(zoneId, options);
 			rewardBasedVideo = RewardBasedVideoAd.Instance;
+			rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+			rewardBasedVideo.OnAdClosed -= HandleRewardBasedVideoClosed;
 			rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;   
 			rewardBasedVideo.OnAdClosed += HandleRewardBasedVideoClosed;
 			RequestRewardedVideo();

@@ -1,7 +1,7 @@
 // Stands in for the AdMob plugin (GoogleMobileAds.Api), not AdMob: no network and no ad is drawn.
 // An ad loads when it has an ad unit id and fails to load without one; a shown interstitial is
 // closed by the viewer at once; a shown video plays to its end and must be loaded again. What is
-// shown is written to the console.
+// shown, and each video loaded, is written to the console.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -59,6 +59,8 @@ namespace GoogleMobileAds.Api
         public void Show() => showing = loaded;
 
         public void Hide() => showing = false;
+
+        public void Destroy() => loaded = false;
     }
 
     public class InterstitialAd
@@ -101,7 +103,14 @@ namespace GoogleMobileAds.Api
 
         public event EventHandler<EventArgs> OnAdClosed;
 
-        public void LoadAd(AdRequest request, string adUnitId) => loaded = !string.IsNullOrEmpty(adUnitId);
+        public void LoadAd(AdRequest request, string adUnitId)
+        {
+            loaded = !string.IsNullOrEmpty(adUnitId);
+            if (loaded)
+            {
+                Console.Error.WriteLine("AdMob: rewarded video loaded");
+            }
+        }
 
         public bool IsLoaded() => loaded;
 

@@ -31,6 +31,7 @@ public class GameTests
     void Restart(params string[] settings)
     {
         Program.settings = settings;
+        log.GetStringBuilder().Clear();
         Run("restart");
         game = Find("Code").GetComponent<ManagerGame>();
     }
@@ -333,6 +334,8 @@ public class GameTests
         Assert.Equal((300, 300), (game.money, PlayerPrefs.GetInt("Money")));
         Assert.Contains("AdMob: rewarded video shown", log.ToString());
         Assert.False(game.videoReward.activeSelf);
+        // One load at the start and one after each video, however many videos were closed.
+        Assert.Equal(3, log.ToString().Split("AdMob: rewarded video loaded").Length - 1);
     }
 
     // Without AdMob ids the videos come from Unity Ads; without either, the retry prompt.
