@@ -22,7 +22,7 @@ public class Gift : MonoBehaviour
 
     public GameObject panelGift;
 
-    bool moving;
+    bool rayHit;
     bool catchedGift;
     bool eggGift;
     bool giftSelected;
@@ -240,9 +240,9 @@ public class Gift : MonoBehaviour
             {
                 Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
                 RaycastHit hit;
-                moving = Physics.Raycast(ray, out hit);
+                rayHit = Physics.Raycast(ray, out hit);
 
-                if (moving && gameObject == hit.transform.gameObject)
+                if (rayHit && gameObject == hit.transform.gameObject)
                 {
                     panelGift.SetActive(true);
                     TakeGift();

@@ -77,7 +77,7 @@ public class ManagerGame : MonoBehaviour {
 
 	public Transform posIzquierda;
 
-	private bool moving;
+	private bool rayHit;
 	
 	private string[] listSpecials;
 
@@ -455,8 +455,8 @@ public class ManagerGame : MonoBehaviour {
 			{
 				Ray rayTouch = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
 				RaycastHit hitTouch = new RaycastHit();
-				moving = Physics.Raycast(rayTouch, out hitTouch);
-				if (moving && pokeball == hitTouch.transform.gameObject)
+				rayHit = Physics.Raycast(rayTouch, out hitTouch);
+				if (rayHit && pokeball == hitTouch.transform.gameObject)
 				{
 					pokeball.GetComponent<PocketBall>().ready = true;
 				}
@@ -538,12 +538,12 @@ public class ManagerGame : MonoBehaviour {
 		
 		//controlo cuantos pokemons tengo
 		
-		  int sintaxis = PlayerPrefs.GetInt("Pixelmon" + numberEnemy);
-		  sintaxis ++;
+		  int captures = PlayerPrefs.GetInt("Pixelmon" + numberEnemy);
+		  captures ++;
 		
 		  // Salvo el pokemon capturado
 		
-		  PlayerPrefs.SetInt("Pixelmon" + numberEnemy, sintaxis);
+		  PlayerPrefs.SetInt("Pixelmon" + numberEnemy, captures);
 		
 		  // Muestro los pokemon que tengo capturados
 		  DinosCatched();
@@ -679,16 +679,16 @@ public class ManagerGame : MonoBehaviour {
 	
 	public void EggCatch(int n)
 	{
-		bool card = false;
+		bool owned = false;
 		listEggs = eggs.Split(separator);
 		for(int i=1;i<listEggs.Length;i++)
 		{	
 			if(n == int.Parse(listEggs[i]))
 			{
-				card = true;
+				owned = true;
 			}
 		}
-		if(!card)
+		if(!owned)
 		{
 		eggs = eggs + "," + n.ToString();
 		PlayerPrefs.SetString("Eggs", eggs);
