@@ -15,6 +15,6 @@ public class Effect : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        gameObject.transform.position = pokeball.transform.position;
+        gameObject.transform.position = pokeball.position;
     }
 }

@@ -92,7 +92,7 @@ public class Gift : MonoBehaviour
                 giftText.text = "You have 1 Incubator more!!";
             }
 
-            realGiftImage.GetComponent<Image>().sprite = giftSprites[actualGift];
+            realGiftImage.sprite = giftSprites[actualGift];
         }
         else
         {
@@ -208,7 +208,7 @@ public class Gift : MonoBehaviour
 
             if (!eggGift)
             {
-                realGiftImage.GetComponent<Image>().sprite = giftSprites[actualGift];
+                realGiftImage.sprite = giftSprites[actualGift];
             }
             else
             {
@@ -222,7 +222,7 @@ public class Gift : MonoBehaviour
                     actualGift = Random.Range(0, managerGame.buttonsEggs.Length);
                 }
 
-                realGiftImage.GetComponent<Image>().sprite = managerGame.buttonsEggs[actualGift].image.sprite;
+                realGiftImage.sprite = managerGame.buttonsEggs[actualGift].image.sprite;
                 giftSelected = true;
             }
         }
