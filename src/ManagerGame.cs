@@ -478,8 +478,8 @@ public class ManagerGame : MonoBehaviour {
 			}
 		}
 		
-		go.transform.LookAt(mainCamera.gameObject.transform.position);
-	    gift.transform.LookAt(mainCamera.gameObject.transform.position);
+		go.transform.LookAt(mainCamera.transform.position);
+	    gift.transform.LookAt(mainCamera.transform.position);
 
 		pixelballsTextInGame.text = pixelballsCount.ToString();
 		pixelballsTextInShop.text = pixelballsCount.ToString();
@@ -579,7 +579,7 @@ public class ManagerGame : MonoBehaviour {
 			interstitial.OnAdClosed += AdmobOnAdClosed;
 			if(Advertisement.isSupported)
 			{
-				UnityEngine.Advertisements.Advertisement.Initialize(UnityAdsID);
+				Advertisement.Initialize(UnityAdsID);
 			}
 		}
 		if (PlayerPrefs.GetInt("Pixelmon" + numberEnemy) == 1)
@@ -648,14 +648,14 @@ public class ManagerGame : MonoBehaviour {
 		gift.transform.position = new Vector3(UnityEngine.Random.Range(-maxDist,maxDist), 
 		                                       mainCamera.transform.position.y,
 		                                       UnityEngine.Random.Range(-maxDist,maxDist));
-		float dist = UnityEngine.Vector3.Distance(gift.transform.position, UnityEngine.Vector3.zero);
+		float dist = Vector3.Distance(gift.transform.position, Vector3.zero);
 
 		while(Mathf.Abs(dist)< minDist || Mathf.Abs(dist)> maxDist)
 		{
 			gift.transform.position = new Vector3(UnityEngine.Random.Range(-maxDist,maxDist), 
 			                                       mainCamera.transform.position.y,
 			                                       UnityEngine.Random.Range(-maxDist,maxDist));
-			dist = UnityEngine.Vector3.Distance(gift.transform.position, UnityEngine.Vector3.zero);
+			dist = Vector3.Distance(gift.transform.position, Vector3.zero);
 		}
 
 		gift.transform.localScale = new Vector3 (0.03f,0.03f,0.03f);
