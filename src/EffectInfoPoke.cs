@@ -26,12 +26,12 @@ public class EffectInfoPoke : MonoBehaviour
         //Movimiento en el Eje X
         if (dir == 0)
         {
-            transform.position = new Vector3(startPosition.x + (1 * newPosition),
+            transform.position = new Vector3(startPosition.x + newPosition,
                 GetComponentInParent<Transform>().position.y, transform.position.z);
         }
         else
         {
-            transform.position = new Vector3(startPosition.x - (1 * newPosition),
+            transform.position = new Vector3(startPosition.x - newPosition,
                 GetComponentInParent<Transform>().position.y, transform.position.z);
         }
     }

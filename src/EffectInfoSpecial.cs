@@ -26,12 +26,12 @@ public class EffectInfoSpecial : MonoBehaviour
         //Movimiento en el Eje Y
         if (dir == 0)
         {
-            transform.position = new Vector3(GetComponentInParent<Transform>().position.x, startPosition.y + (1 * newPosition),
+            transform.position = new Vector3(GetComponentInParent<Transform>().position.x, startPosition.y + newPosition,
                 transform.position.z);
         }
         else
         {
-            transform.position = new Vector3(GetComponentInParent<Transform>().position.x, startPosition.y - (1 * newPosition),
+            transform.position = new Vector3(GetComponentInParent<Transform>().position.x, startPosition.y - newPosition,
                 transform.position.z);
         }
     }

@@ -485,7 +485,7 @@ public class ManagerGame : MonoBehaviour {
 		pixelballsTextInShop.text = pixelballsCount.ToString();
 		pixelballsTextInGame.color = pixelballsCount <= 0 ? Color.red : Color.white;
 		pixelballsTextInShop.color = pixelballsCount <= 0 ? Color.red : Color.white;
-		morePocketBall.enabled = pixelballsCount<=0 ? true : false;
+		morePocketBall.enabled = pixelballsCount<=0;
 		incubatorText.text = "X " + totalIncubator;
 		incubatorTextInGame.text = totalIncubator.ToString();
 		incubatorTextInShop.text = totalIncubator.ToString();
@@ -495,8 +495,8 @@ public class ManagerGame : MonoBehaviour {
 		moneyTextInShop.text = money.ToString();
 		moneyTextInShop.color = money <= 0 ? Color.red : Color.white;
 		moneyTextInGame.color = money <= 0 ? Color.red : Color.white;
-		btnBuyPixelballs.interactable = money < pricePixelballs ? false : true;
-		btnBuyIncubator.interactable = money < priceIncubator ? false : true;
+		btnBuyPixelballs.interactable = money >= pricePixelballs;
+		btnBuyIncubator.interactable = money >= priceIncubator;
 
 	}
 	
